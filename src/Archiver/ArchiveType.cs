@@ -1,0 +1,7 @@
+namespace Archiver
+{
+	/// <summary>
+	/// 解凍DLLの種類を指定する列挙型．
+	/// </summary>
+	public enum ArchiveType { NOUSE = int.MinValue, LHA = 0, ZIP, CAB, RAR, SevenZ, GCA, TAR, BGA, ACE, ARJ, YZ1, IMP, HKI }
+}
