@@ -188,37 +188,37 @@ namespace PiyoExt.Association
                 case Archiver.ArchiveType.LHA:
                     m_archiveDescription = "LHA";
                     m_extensions = ".lzh,.lha,.lzs".Split(',');
-                    m_enumIcon = (IconIndex.IndexLZH);
+                    m_enumIcon = (IconIndex.Lha);
                     m_iconIndex = (int)m_enumIcon;
                     break;
                 case Archiver.ArchiveType.ZIP:
                     m_archiveDescription = "ZIP";
                     m_extensions = ".zip,.jar".Split(',');
-                    m_enumIcon = (IconIndex.IndexZIP);
+                    m_enumIcon = (IconIndex.Zip);
                     m_iconIndex = (int)m_enumIcon;
                     break;
                 case Archiver.ArchiveType.CAB:
                     m_archiveDescription = "CAB";
                     m_extensions = ".cab".Split(',');
-                    m_enumIcon = (IconIndex.IndexCAB);
+                    m_enumIcon = (IconIndex.Cab);
                     m_iconIndex = (int)m_enumIcon;
                     break;
                 case Archiver.ArchiveType.RAR:
                     m_archiveDescription = "RAR";
                     m_extensions = ".rar".Split(',');
-                    m_enumIcon = (IconIndex.IndexRAR);
+                    m_enumIcon = (IconIndex.Rar);
                     m_iconIndex = (int)m_enumIcon;
                     break;
                 case Archiver.ArchiveType.SevenZ:
                     m_archiveDescription = "7z";
                     m_extensions = ".7z".Split(',');
-                    m_enumIcon = (IconIndex.Index7z);
+                    m_enumIcon = (IconIndex.SevenZ);
                     m_iconIndex = (int)m_enumIcon;
                     break;
                 case Archiver.ArchiveType.GCA:
                     m_archiveDescription = "GCA";
                     m_extensions = ".gca".Split(',');
-                    m_enumIcon = (IconIndex.IndexGCA);
+                    m_enumIcon = (IconIndex.Gca);
                     m_iconIndex = (int)m_enumIcon;
                     break;
                 case Archiver.ArchiveType.TAR:
@@ -226,43 +226,43 @@ namespace PiyoExt.Association
                     // The first extension is the one used for lookups and the shell icon, so for
                     // TAR it is ".tar".
                     m_extensions = ".tar,.tar.gz,.tgz,.taz,.gz,.z,.bz2,.cpio,.rpm,.deb".Split(',');
-                    m_enumIcon = (IconIndex.IndexTAR);
+                    m_enumIcon = (IconIndex.Tar);
                     m_iconIndex = (int)m_enumIcon;
                     break;
                 case Archiver.ArchiveType.BGA:
                     m_archiveDescription = "BGA";
                     m_extensions = ".gza,.bza".Split(',');
-                    m_enumIcon = (IconIndex.IndexBGA);
+                    m_enumIcon = (IconIndex.Bga);
                     m_iconIndex = (int)m_enumIcon;
                     break;
                 case Archiver.ArchiveType.ACE:
                     m_archiveDescription = "ACE";
                     m_extensions = ".ace".Split(',');
-                    m_enumIcon = (IconIndex.IndexACE);
+                    m_enumIcon = (IconIndex.Ace);
                     m_iconIndex = (int)m_enumIcon;
                     break;
                 case Archiver.ArchiveType.ARJ:
                     m_archiveDescription = "ARJ";
                     m_extensions = ".arj".Split(',');
-                    m_enumIcon = (IconIndex.IndexARJ);
+                    m_enumIcon = (IconIndex.Arj);
                     m_iconIndex = (int)m_enumIcon;
                     break;
                 case Archiver.ArchiveType.YZ1:
                     m_archiveDescription = "YZ1";
                     m_extensions = ".yz1".Split(',');
-                    m_enumIcon = (IconIndex.IndexYZ1);
+                    m_enumIcon = (IconIndex.Yz1);
                     m_iconIndex = (int)m_enumIcon;
                     break;
                 case Archiver.ArchiveType.IMP:
                     m_archiveDescription = "IMP";
                     m_extensions = ".imp".Split(',');
-                    m_enumIcon = (IconIndex.IndexIMP);
+                    m_enumIcon = (IconIndex.Imp);
                     m_iconIndex = (int)m_enumIcon;
                     break;
                 case Archiver.ArchiveType.HKI:
                     m_archiveDescription = "HKI";
                     m_extensions = ".hki".Split(',');
-                    m_enumIcon = (IconIndex.IndexHKI);
+                    m_enumIcon = (IconIndex.Hki);
                     m_iconIndex = (int)m_enumIcon;
                     break;
             }
