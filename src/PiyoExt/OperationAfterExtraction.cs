@@ -164,7 +164,14 @@ namespace PiyoExt
 		{
 			// Opens only a newly made folder, and only when the move did not fail.
 			if(ExtractInfo.openAfterExtract  &&  this.m_madeFolder  &&  this.m_result != "")
-				Process.Start(this.m_extractDir + '\\' + Path.GetFileNameWithoutExtension(this.m_filePath));
+			{
+				string folder = this.m_extractDir + '\\' + Path.GetFileNameWithoutExtension(this.m_filePath);
+				// Mono の Process.Start(フォルダ) は xdg-open に渡らずに例外になるので，Unix では xdg-open を直接起動する
+				if(Environment.OSVersion.Platform == PlatformID.Unix)
+					Process.Start("xdg-open", "\"" + folder.Replace('\\', '/') + "\"");
+				else
+					Process.Start(folder);
+			}
 		}
 	}
 }
