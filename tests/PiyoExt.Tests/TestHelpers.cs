@@ -15,6 +15,11 @@ namespace PiyoExt.Tests
 			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
 		}
 
+		public static void SetField(object target, string name, object value)
+		{
+			target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+		}
+
 		// private なメソッドを呼ぶ
 		public static object Call(object target, string name, params object[] args)
 		{
