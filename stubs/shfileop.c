@@ -55,30 +55,41 @@ static const uint16_t *next_path(const uint16_t *list, char *out, size_t size)
 	return list + units + 1;
 }
 
-/* Moves src to target: merges folders, replaces a file only when allowed. */
-static int move_item(const char *src, const char *target, int overwrite, int *declined)
+static int move_item(const char *src, const char *target, int overwrite, int *declined);
+
+/* Moves every entry of the folder src into the folder dest. */
+static int move_entries(const char *src, const char *dest, int overwrite, int *declined)
 {
-	struct stat s, t;
 	char from[PATH_MAX], to[PATH_MAX];
 	struct dirent *e;
 	DIR *d;
 	int r = 0;
+
+	if ((d = opendir(src)) == NULL)
+		return ERROR_FAILED;
+	while (r == 0 && (e = readdir(d)) != NULL) {
+		if (strcmp(e->d_name, ".") == 0 || strcmp(e->d_name, "..") == 0)
+			continue;
+		snprintf(from, sizeof(from), "%s/%s", src, e->d_name);
+		snprintf(to, sizeof(to), "%s/%s", dest, e->d_name);
+		r = move_item(from, to, overwrite, declined);
+	}
+	closedir(d);
+	return r;
+}
+
+/* Moves src to target: merges folders, replaces a file only when allowed. */
+static int move_item(const char *src, const char *target, int overwrite, int *declined)
+{
+	struct stat s, t;
+	int r;
 
 	if (lstat(src, &s) != 0)
 		return ERROR_FAILED;
 	if (lstat(target, &t) != 0)
 		return rename(src, target) == 0 ? 0 : ERROR_FAILED;
 	if (S_ISDIR(s.st_mode) && S_ISDIR(t.st_mode)) {
-		if ((d = opendir(src)) == NULL)
-			return ERROR_FAILED;
-		while (r == 0 && (e = readdir(d)) != NULL) {
-			if (strcmp(e->d_name, ".") == 0 || strcmp(e->d_name, "..") == 0)
-				continue;
-			snprintf(from, sizeof(from), "%s/%s", src, e->d_name);
-			snprintf(to, sizeof(to), "%s/%s", target, e->d_name);
-			r = move_item(from, to, overwrite, declined);
-		}
-		closedir(d);
+		r = move_entries(src, target, overwrite, declined);
 		if (r == 0 && !*declined)
 			rmdir(src);
 		return r;
@@ -95,24 +106,11 @@ static int move_item(const char *src, const char *target, int overwrite, int *de
 /* Moves src into the folder dest; a last component "*" moves every entry of its folder. */
 static int move_into(char *src, const char *dest, int overwrite, int *declined)
 {
-	char *slash = strrchr(src, '/'), from[PATH_MAX], to[PATH_MAX];
-	struct dirent *e;
-	DIR *d;
-	int r = 0;
+	char *slash = strrchr(src, '/'), to[PATH_MAX];
 
 	if (slash != NULL && strcmp(slash + 1, "*") == 0) {
 		*slash = '\0';
-		if ((d = opendir(src)) == NULL)
-			return ERROR_FAILED;
-		while (r == 0 && (e = readdir(d)) != NULL) {
-			if (strcmp(e->d_name, ".") == 0 || strcmp(e->d_name, "..") == 0)
-				continue;
-			snprintf(from, sizeof(from), "%s/%s", src, e->d_name);
-			snprintf(to, sizeof(to), "%s/%s", dest, e->d_name);
-			r = move_item(from, to, overwrite, declined);
-		}
-		closedir(d);
-		return r;
+		return move_entries(src, dest, overwrite, declined);
 	}
 	snprintf(to, sizeof(to), "%s/%s", dest, slash != NULL ? slash + 1 : src);
 	return move_item(src, to, overwrite, declined);
