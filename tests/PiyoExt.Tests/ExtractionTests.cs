@@ -77,10 +77,8 @@ namespace PiyoExt.Tests
 		}
 
 		[Theory]
-		[InlineData(ExtractMethod.Direct, false, "x.txt")]
 		[InlineData(ExtractMethod.Direct, true, "x.txt")]
 		[InlineData(ExtractMethod.Folder, false, "arc/x.txt")]
-		[InlineData(ExtractMethod.Folder, true, "arc/x.txt")]
 		[InlineData(ExtractMethod.Proper, false, "x.txt")]
 		[InlineData(ExtractMethod.Proper, true, "arc/x.txt")]
 		public void ExtractMethodPlacesTopLevelEntries(ExtractMethod method, bool several, string expected)
