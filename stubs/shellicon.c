@@ -20,7 +20,7 @@ int GdipDisposeImage(void *image);
 
 typedef struct {
 	void *hIcon;
-	intptr_t iIcon;
+	int iIcon;
 	unsigned int dwAttributes;
 	char szDisplayName[260];
 	char szTypeName[80];

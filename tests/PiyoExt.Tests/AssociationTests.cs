@@ -78,8 +78,11 @@ namespace PiyoExt.Tests
 		public void IconButtonWritesTheChosenIconAsDefaultIcon()
 		{
 			Toggle(Zip, true);
+			// アイコン選択ダイアログは渡されたバッファに 2048 文字まで書く
+			StringBuilder iconFilePath = Field<StringBuilder>(Zip, "m_iconFilePath");
+			Assert.True(iconFilePath.Capacity >= 2048);
 			// アイコン選択ダイアログが返すパスとインデックス
-			SetField(Zip, "m_iconFilePath", new StringBuilder("/icons/archive.ico", 2048));
+			iconFilePath.Clear().Append("/icons/archive.ico");
 			SetField(Zip, "m_iconIndex", 9);
 
 			Call(Zip, "buttonIcon_Click", Field<Button>(Zip, "c_buttonIcon"), EventArgs.Empty);

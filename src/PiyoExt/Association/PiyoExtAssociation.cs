@@ -57,8 +57,9 @@ namespace PiyoExt.Association
                 GetDescriptionAndExtensions(value);
                 this.c_checkAssociate.Text = m_archiveDescription;
                 // This resets the icon source to the tool's own executable every time the type is
-                // set, so an icon picked earlier is dropped.
-                m_iconFilePath = new StringBuilder(Application.ExecutablePath); //初期値に本体を設定
+                // set, so an icon picked earlier is dropped. The capacity is the 2048 characters
+                // that the icon dialog is told it may write.
+                m_iconFilePath = new StringBuilder(Application.ExecutablePath, 2048); //初期値に本体を設定
             }
             get { return m_arcType; }
         }

@@ -10,7 +10,7 @@ namespace PiyoExt.Win32
 	public struct SHFILEINFO
 	{
 		public IntPtr hIcon;
-		public IntPtr iIcon;
+		public int iIcon;
 		public uint dwAttributes;
 		[MarshalAs(UnmanagedType.ByValTStr, SizeConst=260)]
 		public string szDisplayName;
