@@ -863,6 +863,8 @@ namespace PiyoExt
       {
         case Setting.ExtractTo.Determine:
           radioExtractTo_Determine.Checked = true;
+          // The designer already checks this radio, so no event fills the path box.
+          SetPathToTextBox();
           break;
         case Setting.ExtractTo.Desktop:
           radioExtractTo_Desktop.Checked = true;
