@@ -44,16 +44,17 @@ namespace PiyoExt
 		        mutex = new System.Threading.Mutex(
 					false, System.Diagnostics.Process.GetCurrentProcess().ProcessName);
 		        // The named mutex serializes command-line runs across processes, so each waits
-		        // until the previous one has handled all its files. Any exception ends the run
-		        // silently, and Close runs in every case.
+		        // until the previous one has handled all its files. A failure on one file does not
+		        // end the run, so the mutex is always released, and Close runs in every case.
 		        try
 		        {
 			        mutex.WaitOne();
 			        foreach (var arg in args)
 			        {
-				        // Files are handled in argument order. A failure shows a message box
-				        // inside ExtractAll, and processing moves on to the next file.
-				        ExtractAll(null, arg, Setting.ExtractInfo.GetExtractDir(arg));
+				        // Files are handled in argument order. A failure shows a message box,
+				        // and processing moves on to the next file.
+				        try { ExtractAll(null, arg, Setting.ExtractInfo.GetExtractDir(arg)); }
+				        catch (Exception ex) { MessageBox.Show(ex.Message, "エラー"); }
 			        }
 			        mutex.ReleaseMutex();
 		        }
@@ -68,8 +69,8 @@ namespace PiyoExt
         /// </summary>
         public static string ExtractAll(System.Windows.Forms.IWin32Window owner, string filePath, string extractDir)
         {
-	        // Returns the error text when extraction fails, the OperationAfterExtraction result on
-	        // success, or an empty string if a later step throws.
+	        // Returns the error text when extraction or a later step fails, or the
+	        // OperationAfterExtraction result on success.
 	        string dllResult = "";
 
 	        //解凍処理
@@ -98,7 +99,7 @@ namespace PiyoExt
 	        {
 		        string result = "";
 		        // The steps run in order: move, open, delete. An exception skips the remaining
-		        // steps, including the temp cleanup.
+		        // steps, and the catch below removes the temp folder.
 		        try
 		        {
 			        //結果生成
@@ -118,11 +119,13 @@ namespace PiyoExt
 			        result = oae.Result;
 			        return result;
 		        }
-		        catch
+		        catch (Exception ex)
 		        {
-			        //解凍済みのファイルはこの関数が返す文字列内に含まれているはずなので，
-			        //解凍中にエラーが出ても，現状では二重に解凍することにはならなかろう．
-			        return string.Empty;
+			        //処理失敗．一時フォルダは，残すと次にここへ解凍したものに混ざるので消す
+			        MessageBox.Show(ex.Message, "エラー");
+			        try { System.IO.Directory.Delete(Setting.ExtractInfo.AddPiyoTemp(extractDir), true); }
+			        catch { } //消せなくても問題ない
+			        return ex.Message;
 		        }
 	        }
         }
