@@ -290,7 +290,9 @@ namespace PiyoExt.Association
                         // アイコンのクローンを生成
                         Icon icon = (Icon)Icon.FromHandle(largeIcon[0]).Clone();
                         // ビットマップイメージ化
+                        if (c_buttonIcon.Image != null) c_buttonIcon.Image.Dispose();
                         c_buttonIcon.Image = icon.ToBitmap();
+                        icon.Dispose();
                         //アイコンハンドルの掃除
                         if(largeIcon[0] != IntPtr.Zero)
                             PiyoExt.Win32.IconOperation.DestroyIcon(largeIcon[0]);
@@ -307,6 +309,7 @@ namespace PiyoExt.Association
                     catch
                     {
                         MessageBox.Show("アイコンの取得失敗", "エラー");
+                        if (this.c_buttonIcon.Image != null) this.c_buttonIcon.Image.Dispose();
                         this.c_buttonIcon.Image = null;
                         this.c_buttonIcon.Text = "";
                     }
@@ -327,7 +330,12 @@ namespace PiyoExt.Association
                 if (currentAssociation != "タマピヨ解凍")
                 {
                     //関連付けをレジストリに書き込む．
-                    WriteAssociation();
+                    // A failed write unchecks the box again, which removes what was written.
+                    if (!WriteAssociation())
+                    {
+                        this.c_checkAssociate.Checked = false;
+                        return;
+                    }
                     currentAssociation = "タマピヨ解凍";
                     //アイコン変更&ボタンに変更後のアイコンを表示
                     try
@@ -340,7 +348,9 @@ namespace PiyoExt.Association
                         // アイコンのクローンを生成
                         Icon icon = (Icon)Icon.FromHandle(largeIcon[0]).Clone();
                         // ビットマップイメージ化
+                        if (c_buttonIcon.Image != null) c_buttonIcon.Image.Dispose();
                         c_buttonIcon.Image = icon.ToBitmap();
+                        icon.Dispose();
                         c_buttonIcon.Text = "";
                         //アイコンハンドルの掃除
                         if (largeIcon[0] != IntPtr.Zero)
@@ -435,7 +445,7 @@ namespace PiyoExt.Association
         /// <summary>
         /// 関連付けをレジストリに書き込む．
         /// </summary>
-        private void WriteAssociation()
+        private bool WriteAssociation()
         {
             int idx;
             // The quoted path and the quoted %1 let paths that contain spaces pass through as
@@ -479,10 +489,12 @@ namespace PiyoExt.Association
                     Icons.SetValue("", m_iconFilePath.ToString() + "," + m_iconIndex);
                 }
                 currentAssociation = "タマピヨ解凍";
+                return true;
             }
             catch
             {
                 MessageBox.Show("関連付けの設定に失敗しました．", "エラー");
+                return false;
             }
         }
 
@@ -496,11 +508,11 @@ namespace PiyoExt.Association
                 string prog = "PiyoExt" + "." + m_archiveDescription;
                 for (int idx = 0; idx < m_extensions.Length; idx++)
                 {
-                    // DeleteSubKeyTree throws if the key is missing, so one absent extension stops
-                    // the loop and skips the ProgID deletion.
-                    Registry.CurrentUser.DeleteSubKeyTree("Software\\Classes\\" + m_extensions[idx]);
+                    // A missing key is skipped, so one absent extension does not stop the loop
+                    // or the ProgID deletion.
+                    Registry.CurrentUser.DeleteSubKeyTree("Software\\Classes\\" + m_extensions[idx], false);
                 }
-                Registry.CurrentUser.DeleteSubKeyTree("Software\\Classes\\" + prog);
+                Registry.CurrentUser.DeleteSubKeyTree("Software\\Classes\\" + prog, false);
             }
             catch
             {
@@ -519,10 +531,10 @@ namespace PiyoExt.Association
                 {
                     using (RegistryKey thisKey = Registry.CurrentUser.OpenSubKey("Software\\Classes\\" + m_extensions[idx]))
                     {
-                        // This stops at the first missing extension key, so any extensions after
-                        // it are not checked.
+                        // A missing extension key is skipped, and the extensions after it are
+                        // still checked.
                         if (thisKey == null)
-                            break;
+                            continue;
                         // Only keys that still point to this tool's ProgID are removed, which
                         // keeps associations that other programs took over.
                         if ((string)thisKey.GetValue("") == prog)
@@ -560,7 +572,9 @@ namespace PiyoExt.Association
                     // The clone is made before the handle is destroyed, so the bitmap does not
                     // depend on the freed handle.
                     PiyoExt.Win32.IconOperation.DestroyIcon(shFileInfo.hIcon);
+                    if (c_buttonIcon.Image != null) c_buttonIcon.Image.Dispose();
                     c_buttonIcon.Image = icon.ToBitmap();
+                    icon.Dispose();
                     c_buttonIcon.Text = "";
                 }
 
@@ -568,6 +582,7 @@ namespace PiyoExt.Association
                 // shell icon with a text label.
                 if (CurrentAssociation == "なし")
                 {
+                    if (c_buttonIcon.Image != null) c_buttonIcon.Image.Dispose();
                     c_buttonIcon.Image = null;
                     c_buttonIcon.Text = "なし";
                 }
