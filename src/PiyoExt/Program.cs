@@ -98,14 +98,13 @@ namespace PiyoExt
 	        //解凍後の動作処理
 	        {
 		        string result = "";
+		        //結果生成
+		        OperationAfterExtraction oae = new OperationAfterExtraction(
+					dllResult, filePath, extractDir, owner);
 		        // The steps run in order: move, open, delete. An exception skips the remaining
 		        // steps, and the catch below removes the temp folder.
 		        try
 		        {
-			        //結果生成
-			        OperationAfterExtraction oae = new OperationAfterExtraction(
-						dllResult, filePath, extractDir, owner);
-
 			        //解凍物の移動
 			        oae.MoveExtractedItems();
 
@@ -123,7 +122,7 @@ namespace PiyoExt
 		        {
 			        //処理失敗．一時フォルダは，残すと次にここへ解凍したものに混ざるので消す
 			        MessageBox.Show(ex.Message, "エラー");
-			        try { System.IO.Directory.Delete(Setting.ExtractInfo.AddPiyoTemp(extractDir), true); }
+			        try { oae.DeletePiyoTemp(); }
 			        catch { } //消せなくても問題ない
 			        return ex.Message;
 		        }
