@@ -278,7 +278,7 @@ namespace PiyoExt.Association
             {
                 //アイコン変更用のダイアログを開いて，
                 //アイコンファイルへのフルパスとアイコンのインデックスを取得する
-                if (PiyoExt.Win32.IconOperation.SHChangeFolderDialog(this.Handle, m_iconFilePath, 2048,
+                if (PiyoExt.Win32.IconOperation.PickIconDlg(this.Handle, m_iconFilePath, 2048,
                     ref m_iconIndex) == 1)
                 {
                     try
@@ -561,10 +561,10 @@ namespace PiyoExt.Association
             SHFILEINFO shFileInfo = new SHFILEINFO();
             try
             {
-                // The "*" plus extension form, with the 0x4110 flags, asks the shell for the icon
-                // by file type without needing the file to exist.
+                // The "*" plus extension form, with SHGFI_USEFILEATTRIBUTES, asks the shell for the
+                // icon by file type without needing the file to exist.
                 IntPtr dllResult = PiyoExt.Win32.IconOperation.SHGetFileInfo("*" + this.m_extensions[0], 0, ref shFileInfo, (uint)System.Runtime.InteropServices.Marshal.SizeOf(shFileInfo),
-                    0x4110u);
+                    IconOperation.SHGFI_SYSICONINDEX | IconOperation.SHGFI_ICON | IconOperation.SHGFI_USEFILEATTRIBUTES);
                 if (dllResult != IntPtr.Zero)
                 {
 

@@ -35,6 +35,6 @@ namespace PiyoExt.Win32
         /// Imported by ordinal, so the C# name need not match any export name.
         /// </summary>
         [DllImport("shell32.dll", EntryPoint = "#62")]
-        public static extern Int32 SHChangeFolderDialog(IntPtr hWnd, [MarshalAs(UnmanagedType.LPWStr)] StringBuilder lpszFileName, Int32 dwBufSize, ref Int32 iconIndex);
+        public static extern Int32 PickIconDlg(IntPtr hWnd, [MarshalAs(UnmanagedType.LPWStr)] StringBuilder lpszFileName, Int32 dwBufSize, ref Int32 iconIndex);
     }
 }
