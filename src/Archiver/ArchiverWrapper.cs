@@ -489,7 +489,7 @@ namespace Archiver
 			string szCmdLine = CreateCommandString(fileName, realExtractDir);
 			// Capacity must be at least OUTPUT_SIZE, because the DLL may write up to dwSize
 			// characters into it.
-			StringBuilder output = new StringBuilder(32767);
+			StringBuilder output = new StringBuilder((int)OUTPUT_SIZE);
 			int ret = Execute(hOwner, szCmdLine, output, OUTPUT_SIZE);
 			// On failure the whole $#PIYO_TEMP#$ folder is removed, not just p. Its name must
 			// match the one used above.

@@ -925,8 +925,7 @@ namespace PiyoExt
           }
           else
           {
-            textResult.Text += "\r\n----------------------------------------" +
-                              "------------------------------\r\n" + result1;
+            textResult.Text += Setting.Consts.Separater + result1;
           }
         }
       }

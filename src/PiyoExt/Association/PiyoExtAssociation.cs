@@ -451,7 +451,7 @@ namespace PiyoExt.Association
             // The quoted path and the quoted %1 let paths that contain spaces pass through as
             // single arguments.
             string command = "\"" + Application.ExecutablePath + "\" \"%1\"";
-            string prog = "PiyoExt" + "." + m_archiveDescription;
+            string prog = Consts.RegistryFileType + "." + m_archiveDescription;
             string description = m_archiveDescription + " Archive";
             // key of open.command
             string key = "open";
@@ -505,7 +505,7 @@ namespace PiyoExt.Association
         {
             try
             {
-                string prog = "PiyoExt" + "." + m_archiveDescription;
+                string prog = Consts.RegistryFileType + "." + m_archiveDescription;
                 for (int idx = 0; idx < m_extensions.Length; idx++)
                 {
                     // A missing key is skipped, so one absent extension does not stop the loop
@@ -523,7 +523,7 @@ namespace PiyoExt.Association
         //タマピヨ解凍に関する情報を消去する．
         public void UnInstall()
         {
-            string prog = "PiyoExt" + "." + m_archiveDescription;
+            string prog = Consts.RegistryFileType + "." + m_archiveDescription;
             bool found = false;
             try
             {
@@ -605,7 +605,7 @@ namespace PiyoExt.Association
             {
                 // StringBuilder concatenation uses its ToString, so this produces "path,index".
                 string iconPath = m_iconFilePath + "," + m_iconIndex;
-                string prog = "PiyoExt" + "." + m_archiveDescription;
+                string prog = Consts.RegistryFileType + "." + m_archiveDescription;
 
                 using (RegistryKey Icons2 = Registry.CurrentUser.CreateSubKey("Software\\Classes\\" + prog + "\\DefaultIcon"))
                 {
