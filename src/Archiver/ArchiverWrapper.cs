@@ -314,15 +314,15 @@ namespace Archiver
 
 			// If loading fails, this instance is disposed and null is returned, so callers only
 			// need a null check.
-			var al = new ArchiverWrapper();// デフォルトの DLL とバージョンを取得．
+			var archiver = new ArchiverWrapper();// デフォルトの DLL とバージョンを取得．
 			try
 			{
-				al.SetDll(arcType);
-				return al;
+				archiver.SetDll(arcType);
+				return archiver;
 			}
 			catch
 			{
-				al.Dispose();
+				archiver.Dispose();
 				return null;
 			}
 		}

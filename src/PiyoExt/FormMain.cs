@@ -832,8 +832,7 @@ namespace PiyoExt
     {
       // Desktop, MyDocument and Temp are resolved at display time rather than stored. Shoko shows
       // a label instead of a path, because the destination depends on each dropped archive.
-      Setting.ExtractTo extractTo = Setting.ExtractInfo.extractTo;
-      switch (extractTo)
+      switch (Setting.ExtractInfo.extractTo)
       {
         case Setting.ExtractTo.Desktop:
           textExtractTo_Path.Text = (System.Environment.GetFolderPath(
@@ -904,7 +903,7 @@ namespace PiyoExt
     {
       // 初期化しておく
       textResult.Text = "";
-      string result1 = "";
+      string result = "";
 
       // ここではドロップされたファイルを解凍するだけ
       string[] fileNames = (string[])e.Data.GetData(DataFormats.FileDrop, false);
@@ -913,19 +912,19 @@ namespace PiyoExt
       Enabled = false;
       foreach (string fileName in fileNames)
       {
-        result1 = Program.ExtractAll(this, fileName,
+        result = Program.ExtractAll(this, fileName,
             Setting.ExtractInfo.GetExtractDir(fileName));
         // Empty results are skipped. The separator line goes only between two non-empty results,
         // never before the first one.
-        if (result1 != "")
+        if (result != "")
         {
           if (textResult.Text == "")
           {
-            textResult.Text += result1;
+            textResult.Text += result;
           }
           else
           {
-            textResult.Text += Setting.Consts.Separater + result1;
+            textResult.Text += Setting.Consts.Separater + result;
           }
         }
       }

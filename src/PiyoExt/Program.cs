@@ -97,7 +97,6 @@ namespace PiyoExt
 
 	        //解凍後の動作処理
 	        {
-		        string result = "";
 		        //結果生成
 		        OperationAfterExtraction oae = new OperationAfterExtraction(
 					dllResult, filePath, extractDir, owner);
@@ -115,8 +114,7 @@ namespace PiyoExt
 			        oae.DeletePiyoTemp();
 
 			        // 実施した処理を示す文字列を返す
-			        result = oae.Result;
-			        return result;
+			        return oae.Result;
 		        }
 		        catch (Exception ex)
 		        {
