@@ -189,37 +189,37 @@ namespace PiyoExt.Association
                 case Archiver.ArchiveType.LHA:
                     m_archiveDescription = "LHA";
                     m_extensions = ".lzh,.lha,.lzs".Split(',');
-                    m_enumIcon = (IconIndex.Lha);
+                    m_enumIcon = IconIndex.Lha;
                     m_iconIndex = (int)m_enumIcon;
                     break;
                 case Archiver.ArchiveType.ZIP:
                     m_archiveDescription = "ZIP";
                     m_extensions = ".zip,.jar".Split(',');
-                    m_enumIcon = (IconIndex.Zip);
+                    m_enumIcon = IconIndex.Zip;
                     m_iconIndex = (int)m_enumIcon;
                     break;
                 case Archiver.ArchiveType.CAB:
                     m_archiveDescription = "CAB";
                     m_extensions = ".cab".Split(',');
-                    m_enumIcon = (IconIndex.Cab);
+                    m_enumIcon = IconIndex.Cab;
                     m_iconIndex = (int)m_enumIcon;
                     break;
                 case Archiver.ArchiveType.RAR:
                     m_archiveDescription = "RAR";
                     m_extensions = ".rar".Split(',');
-                    m_enumIcon = (IconIndex.Rar);
+                    m_enumIcon = IconIndex.Rar;
                     m_iconIndex = (int)m_enumIcon;
                     break;
                 case Archiver.ArchiveType.SevenZ:
                     m_archiveDescription = "7z";
                     m_extensions = ".7z".Split(',');
-                    m_enumIcon = (IconIndex.SevenZ);
+                    m_enumIcon = IconIndex.SevenZ;
                     m_iconIndex = (int)m_enumIcon;
                     break;
                 case Archiver.ArchiveType.GCA:
                     m_archiveDescription = "GCA";
                     m_extensions = ".gca".Split(',');
-                    m_enumIcon = (IconIndex.Gca);
+                    m_enumIcon = IconIndex.Gca;
                     m_iconIndex = (int)m_enumIcon;
                     break;
                 case Archiver.ArchiveType.TAR:
@@ -227,43 +227,43 @@ namespace PiyoExt.Association
                     // The first extension is the one used for lookups and the shell icon, so for
                     // TAR it is ".tar".
                     m_extensions = ".tar,.tar.gz,.tgz,.taz,.gz,.z,.bz2,.cpio,.rpm,.deb".Split(',');
-                    m_enumIcon = (IconIndex.Tar);
+                    m_enumIcon = IconIndex.Tar;
                     m_iconIndex = (int)m_enumIcon;
                     break;
                 case Archiver.ArchiveType.BGA:
                     m_archiveDescription = "BGA";
                     m_extensions = ".gza,.bza".Split(',');
-                    m_enumIcon = (IconIndex.Bga);
+                    m_enumIcon = IconIndex.Bga;
                     m_iconIndex = (int)m_enumIcon;
                     break;
                 case Archiver.ArchiveType.ACE:
                     m_archiveDescription = "ACE";
                     m_extensions = ".ace".Split(',');
-                    m_enumIcon = (IconIndex.Ace);
+                    m_enumIcon = IconIndex.Ace;
                     m_iconIndex = (int)m_enumIcon;
                     break;
                 case Archiver.ArchiveType.ARJ:
                     m_archiveDescription = "ARJ";
                     m_extensions = ".arj".Split(',');
-                    m_enumIcon = (IconIndex.Arj);
+                    m_enumIcon = IconIndex.Arj;
                     m_iconIndex = (int)m_enumIcon;
                     break;
                 case Archiver.ArchiveType.YZ1:
                     m_archiveDescription = "YZ1";
                     m_extensions = ".yz1".Split(',');
-                    m_enumIcon = (IconIndex.Yz1);
+                    m_enumIcon = IconIndex.Yz1;
                     m_iconIndex = (int)m_enumIcon;
                     break;
                 case Archiver.ArchiveType.IMP:
                     m_archiveDescription = "IMP";
                     m_extensions = ".imp".Split(',');
-                    m_enumIcon = (IconIndex.Imp);
+                    m_enumIcon = IconIndex.Imp;
                     m_iconIndex = (int)m_enumIcon;
                     break;
                 case Archiver.ArchiveType.HKI:
                     m_archiveDescription = "HKI";
                     m_extensions = ".hki".Split(',');
-                    m_enumIcon = (IconIndex.Hki);
+                    m_enumIcon = IconIndex.Hki;
                     m_iconIndex = (int)m_enumIcon;
                     break;
             }
@@ -379,9 +379,9 @@ namespace PiyoExt.Association
         /// <summary>
         /// 指定拡張子の関連付けられたアプリケーション名を取得する
         /// </summary>
-        /// <param name="extra"> シェルの動詞（open など） </param>
+        /// <param name="verb"> シェルの動詞（open など） </param>
         /// <returns></returns>
-        protected string FindAssociatedExecutableFile(string extra)
+        protected string FindAssociatedExecutableFile(string verb)
         {
             string key = "";
             string command = "";
@@ -391,22 +391,22 @@ namespace PiyoExt.Association
 
                 // The per-user class is checked first, and only if it is missing does the lookup
                 // fall back to the merged HKCR view.
-                using (RegistryKey openCmd1 = Registry.CurrentUser.OpenSubKey("Software\\Classes\\" + m_extensions[0]))
+                using (RegistryKey extensionKey = Registry.CurrentUser.OpenSubKey("Software\\Classes\\" + m_extensions[0]))
                 {
-                    if (openCmd1 == null)
+                    if (extensionKey == null)
                     {
-                        using (RegistryKey rootOpenCmd1 = Registry.ClassesRoot.OpenSubKey(m_extensions[0]))
+                        using (RegistryKey rootExtensionKey = Registry.ClassesRoot.OpenSubKey(m_extensions[0]))
                         {
-                            if (rootOpenCmd1 == null)
+                            if (rootExtensionKey == null)
                                 return "なし";
-                            key = (string)rootOpenCmd1.GetValue("");
-                            using (RegistryKey rootOpenCmd2 = Registry.ClassesRoot.OpenSubKey(key + "\\shell\\" + extra + "\\command"))
+                            key = (string)rootExtensionKey.GetValue("");
+                            using (RegistryKey rootCommandKey = Registry.ClassesRoot.OpenSubKey(key + "\\shell\\" + verb + "\\command"))
                             {
-                                if (rootOpenCmd2 == null)
+                                if (rootCommandKey == null)
                                     return "なし";
                                 else
                                 {
-                                    command = (string)rootOpenCmd2.GetValue("");
+                                    command = (string)rootCommandKey.GetValue("");
                                     // The quotes are removed so that GetFileName can split the
                                     // path. An example: "\"C:\\a\\x.exe\" \"%1\"" becomes "x.exe
                                     // %1".
@@ -418,14 +418,14 @@ namespace PiyoExt.Association
                     }
                     // The ProgID comes from HKCU, so its command is also looked up only under HKCU
                     // below.
-                    key = (string)openCmd1.GetValue("");
+                    key = (string)extensionKey.GetValue("");
                 }
-                using (RegistryKey openCmd2 = Registry.CurrentUser.OpenSubKey("Software\\Classes\\" + key + "\\shell\\" + extra + "\\command"))
+                using (RegistryKey commandKey = Registry.CurrentUser.OpenSubKey("Software\\Classes\\" + key + "\\shell\\" + verb + "\\command"))
                 {
-                    if (openCmd2 == null)
+                    if (commandKey == null)
                         return "なし";
                     else
-                        command = (string)openCmd2.GetValue("");
+                        command = (string)commandKey.GetValue("");
                 }
                 command = command.Replace("\"", "");
                 return System.IO.Path.GetFileName(command);
@@ -471,22 +471,22 @@ namespace PiyoExt.Association
                 using (RegistryKey target = Registry.CurrentUser.CreateSubKey("Software\\Classes\\" + prog))
                 {
                     target.SetValue("", description);
-                    using (RegistryKey targetCmd1 = target.CreateSubKey("shell\\" + key))
+                    using (RegistryKey openKey = target.CreateSubKey("shell\\" + key))
                     {
-                        targetCmd1.SetValue("", menu);
-                        using (RegistryKey targetCmd2 = targetCmd1.CreateSubKey("command"))
+                        openKey.SetValue("", menu);
+                        using (RegistryKey commandKey = openKey.CreateSubKey("command"))
                         {
-                            targetCmd2.SetValue("", command);
+                            commandKey.SetValue("", command);
                         }
                     }
                 }
 
 
                 //アイコンも関連付ける
-                using (RegistryKey Icons = Registry.CurrentUser.CreateSubKey("Software\\Classes\\" + prog + "\\DefaultIcon"))
+                using (RegistryKey iconKey = Registry.CurrentUser.CreateSubKey("Software\\Classes\\" + prog + "\\DefaultIcon"))
                 {
                     // DefaultIcon uses the "path,index" format. An example: "C:\\t\\x.exe,3".
-                    Icons.SetValue("", m_iconFilePath.ToString() + "," + m_iconIndex);
+                    iconKey.SetValue("", m_iconFilePath.ToString() + "," + m_iconIndex);
                 }
                 currentAssociation = "タマピヨ解凍";
                 return true;
@@ -607,9 +607,9 @@ namespace PiyoExt.Association
                 string iconPath = m_iconFilePath + "," + m_iconIndex;
                 string prog = Consts.RegistryFileType + "." + m_archiveDescription;
 
-                using (RegistryKey Icons2 = Registry.CurrentUser.CreateSubKey("Software\\Classes\\" + prog + "\\DefaultIcon"))
+                using (RegistryKey iconKey = Registry.CurrentUser.CreateSubKey("Software\\Classes\\" + prog + "\\DefaultIcon"))
                 {
-                    Icons2.SetValue("", iconPath);
+                    iconKey.SetValue("", iconPath);
                 }
             }
             catch
