@@ -137,16 +137,16 @@ namespace PiyoExt
 			{
 				if (extensionKey == null)
 					throw new Exception("見つかりませんでした。");
-				string assiciatedValue = (string)extensionKey.GetValue("");
+				string associatedValue = (string)extensionKey.GetValue("");
 
 				const string cmd = "open";
-				using (Microsoft.Win32.RegistryKey commendKey =
+				using (Microsoft.Win32.RegistryKey commandKey =
 					Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(
-					string.Format(@"{0}\shell\{1}\command", assiciatedValue, cmd)))
+					string.Format(@"{0}\shell\{1}\command", associatedValue, cmd)))
 				{
-					if (commendKey == null)
+					if (commandKey == null)
 						throw new Exception("見つかりませんでした。");
-					string value = (string)commendKey.GetValue("");
+					string value = (string)commandKey.GetValue("");
 					// The quoted "%1" is removed first so no empty quotes remain; any bare %1 is
 					// removed after that.
 					return value.Replace("\"%1\"", "").Replace(@"%1", "").Trim();
