@@ -924,7 +924,7 @@ namespace PiyoExt
           }
           else
           {
-            textResult.Text += Setting.Consts.Separater + result;
+            textResult.Text += Setting.Consts.Separator + result;
           }
         }
       }

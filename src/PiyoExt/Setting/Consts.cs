@@ -13,7 +13,7 @@ namespace PiyoExt.Setting
 		/// </summary>
 		public const string PiyoTempDirName = "$#PIYO_TEMP#$";
 		public const string DestDirName = "p";
-        public const string Separater = "\r\n----------------------------------------------------------------------\r\n";
+        public const string Separator = "\r\n----------------------------------------------------------------------\r\n";
 
         /// <summary>
         /// 32767 is the largest value a signed 16-bit integer holds.

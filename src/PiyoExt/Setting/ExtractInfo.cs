@@ -34,7 +34,7 @@ namespace PiyoExt.Setting
 				{
 					int index;
 					bool boolean;
-					String strTmp;
+					String savedPath;
 					using(StreamReader sr = new StreamReader(Consts.SETTING_FILE_PATH, Encoding.UTF8))
 					{
 						// The upper bound allows index equal to the member count, one past the
@@ -50,11 +50,11 @@ namespace PiyoExt.Setting
 						if(Boolean.TryParse(sr.ReadLine(), out boolean))
 							openAfterExtract = boolean;
 
-						strTmp = sr.ReadLine();
+						savedPath = sr.ReadLine();
 						// A missing or nonexistent saved folder is stored as an empty string.
-						if(!Directory.Exists(strTmp))
-							strTmp = "";
-						determinedPath = strTmp;
+						if(!Directory.Exists(savedPath))
+							savedPath = "";
+						determinedPath = savedPath;
 					}
 				}
 			}
