@@ -57,8 +57,8 @@ namespace PiyoExt.Association
                 GetDescriptionAndExtensions(value);
                 this.c_checkAssociate.Text = m_archiveDescription;
                 // This resets the icon source to the tool's own executable every time the type is
-                // set, so an icon picked earlier is dropped. The capacity is the 2048 characters
-                // that the icon dialog is told it may write.
+                // set, so an icon picked earlier is dropped. The icon dialog is told that it may
+                // write up to this capacity.
                 m_iconFilePath = new StringBuilder(Application.ExecutablePath, 2048); //初期値に本体を設定
             }
             get { return m_arcType; }
@@ -278,7 +278,7 @@ namespace PiyoExt.Association
             {
                 //アイコン変更用のダイアログを開いて，
                 //アイコンファイルへのフルパスとアイコンのインデックスを取得する
-                if (PiyoExt.Win32.IconOperation.PickIconDlg(this.Handle, m_iconFilePath, 2048,
+                if (PiyoExt.Win32.IconOperation.PickIconDlg(this.Handle, m_iconFilePath, m_iconFilePath.Capacity,
                     ref m_iconIndex) == 1)
                 {
                     try
