@@ -290,8 +290,7 @@ namespace PiyoExt.Association
                         // アイコンのクローンを生成
                         Icon icon = (Icon)Icon.FromHandle(largeIcon[0]).Clone();
                         // ビットマップイメージ化
-                        if (c_buttonIcon.Image != null) c_buttonIcon.Image.Dispose();
-                        c_buttonIcon.Image = icon.ToBitmap();
+                        SetButtonImage(icon.ToBitmap());
                         icon.Dispose();
                         //アイコンハンドルの掃除
                         if(largeIcon[0] != IntPtr.Zero)
@@ -309,8 +308,7 @@ namespace PiyoExt.Association
                     catch
                     {
                         MessageBox.Show("アイコンの取得失敗", "エラー");
-                        if (this.c_buttonIcon.Image != null) this.c_buttonIcon.Image.Dispose();
-                        this.c_buttonIcon.Image = null;
+                        SetButtonImage(null);
                         this.c_buttonIcon.Text = "";
                     }
                 }
@@ -348,8 +346,7 @@ namespace PiyoExt.Association
                         // アイコンのクローンを生成
                         Icon icon = (Icon)Icon.FromHandle(largeIcon[0]).Clone();
                         // ビットマップイメージ化
-                        if (c_buttonIcon.Image != null) c_buttonIcon.Image.Dispose();
-                        c_buttonIcon.Image = icon.ToBitmap();
+                        SetButtonImage(icon.ToBitmap());
                         icon.Dispose();
                         c_buttonIcon.Text = "";
                         //アイコンハンドルの掃除
@@ -572,8 +569,7 @@ namespace PiyoExt.Association
                     // The clone is made before the handle is destroyed, so the bitmap does not
                     // depend on the freed handle.
                     PiyoExt.Win32.IconOperation.DestroyIcon(shFileInfo.hIcon);
-                    if (c_buttonIcon.Image != null) c_buttonIcon.Image.Dispose();
-                    c_buttonIcon.Image = icon.ToBitmap();
+                    SetButtonImage(icon.ToBitmap());
                     icon.Dispose();
                     c_buttonIcon.Text = "";
                 }
@@ -582,8 +578,7 @@ namespace PiyoExt.Association
                 // shell icon with a text label.
                 if (CurrentAssociation == "なし")
                 {
-                    if (c_buttonIcon.Image != null) c_buttonIcon.Image.Dispose();
-                    c_buttonIcon.Image = null;
+                    SetButtonImage(null);
                     c_buttonIcon.Text = "なし";
                 }
             }
@@ -592,6 +587,13 @@ namespace PiyoExt.Association
                 MessageBox.Show("アイコンの取得に失敗しました", "エラー");
             }
 
+        }
+
+        //ボタンの画像を置き換える．前の画像は解放する
+        private void SetButtonImage(Image image)
+        {
+            if (c_buttonIcon.Image != null) c_buttonIcon.Image.Dispose();
+            c_buttonIcon.Image = image;
         }
 
         private void buttonIcon_MouseEnter(object sender, EventArgs e)
